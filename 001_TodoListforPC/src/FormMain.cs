@@ -21,7 +21,7 @@ namespace TodoList_for_PC
         /// Read by the timer tick to show or hide the status bar progress bar.
         /// </summary>
         private Boolean progressbar;
-        public Boolean needsave;          //this variable is used to notify whether the tasks had been changed
+        public Boolean needsave { get { return needupload; } set { needupload = value; } }          //this variable is used to notify whether the tasks had been changed
         public Boolean needupload;        //this variable is used to notify whether to save the variable change to the device local file
         private ConnectStatus connectStatus;
 
@@ -90,7 +90,7 @@ namespace TodoList_for_PC
             needsave = false;
             needupload = false;
             progressbar = false;
-            SetUnremoveEnable(deletedTask == null);
+            SetUnremoveEnable(deletedTask != null);
         }
         public void LoadHeader()
         {
@@ -1021,6 +1021,8 @@ namespace TodoList_for_PC
 
         private void FormMain_Resize(object sender, EventArgs e)
         {
+            // Autoscaling in InitializeComponent resizes the form before LoadHeader adds the columns.
+            if (lv_done.Columns.Count > 0)
             SetHeaderWidth();//改变标题行的宽度
         }
         #endregion
@@ -1113,7 +1115,7 @@ namespace TodoList_for_PC
                 ShowStatusMessage(loadingfile);
                 if (!notLoadFile)
                 {
-                    if (tv_task.Nodes.Count > 0)
+                    if (tv_task.Nodes.Count > 0 && sender == null)
                     {
                         if (MessageBox.Show(tasksreload, this.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Information, MessageBoxDefaultButton.Button2)
                             == DialogResult.Yes)
@@ -1174,7 +1176,7 @@ namespace TodoList_for_PC
 
         private void aoutToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            AboutForm about = new AboutForm();
+            FormAbout about = new FormAbout(this);
             about.Show();
         }
 
@@ -1212,6 +1214,11 @@ namespace TodoList_for_PC
             ShowStatusMessage(uploadcompeted);
             MessageBox.Show(uploadcompeted, "Upload", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
             needupload = false;
+        }
+
+        private void quitToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            this.Close();
         }
 
         private void fileToolStripMenuItem_DropDownOpening(object sender, EventArgs e)
