@@ -1023,7 +1023,9 @@ namespace TodoList_for_PC
         {
             // Autoscaling in InitializeComponent resizes the form before LoadHeader adds the columns.
             if (lv_done.Columns.Count > 0)
-            SetHeaderWidth();//改变标题行的宽度
+            {
+                SetHeaderWidth();//改变标题行的宽度
+            }
         }
         #endregion
 

@@ -272,7 +272,12 @@ namespace TodoList_for_PC
 
         private void FormPlaces_Resize(object sender, EventArgs e)
         {
-            this.SetListWidth();
+            // Autoscaling in InitializeComponent resizes the form before LoadListHeader adds the
+            // columns.
+            if (this.lv_places.Columns.Count > 0)
+            {
+                this.SetListWidth();
+            }
             this.SetBottonsPosition();
         }
 

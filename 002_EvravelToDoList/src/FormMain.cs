@@ -8,6 +8,7 @@ using Evravel.ToDoList.Res;
 
 using Microsoft.WindowsCE.Forms;
 using Microsoft.Win32;
+using TodoList_for_PC;
 
 namespace Evravel.ToDoList
 {
@@ -2119,6 +2120,8 @@ namespace Evravel.ToDoList
 			// The panel is collapsed to zero height and undocked so the tree fills the page again.
 			p_list.Visible=false;
 			tv_task.Visible=true;
+			// The search filtered the tree as well; with the search over it shows every task again.
+			viewmanager.Refresh();
 		}
 		private void FormMain_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
