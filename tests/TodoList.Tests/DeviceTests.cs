@@ -1,0 +1,357 @@
+extern alias device;
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Evravel.ToDoList;
+using Microsoft.Win32;
+using Xunit;
+using DeviceMain = device::Evravel.ToDoList.FormMain;
+using TodoGlobal = device::Evravel.ToDoList.TodoGlobal;
+
+namespace TodoList.Tests
+{
+    /// <summary>
+    /// The device program, as Program starts it: behind the registration form, in the trial.
+    /// </summary>
+    public class DeviceTests : IDisposable
+    {
+        private string dir = Ui.NewFolder();
+        private DeviceMain form;
+        private WorkingTasks wt = new WorkingTasks();
+
+        public DeviceTests()
+        {
+            ConstantValue.DefaultSavePath = dir;
+            TodoGlobal.version = TodoGlobal.Version.TryTime;
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Evravel\ToDoList", false);
+            wt.places = new Places();
+            wt.places.Add(ConstantValue.ctAnyPlace);
+            wt.places.Add(new Place("Office") { Key = "office" });
+            Add(wt.RootTask, "Shopping", Task.enuTmMethod.Interval, Task.enuStatus.Done);
+            Add(wt.RootTask.SubTasks.Tasks[0], "Milk", Task.enuTmMethod.Once, Task.enuStatus.ToDo).PlaceKey = "office";
+            Add(wt.RootTask, "Report", Task.enuTmMethod.DueTime, Task.enuStatus.Done);
+            Add(wt.RootTask, "Call", Task.enuTmMethod.Once, Task.enuStatus.ToDo);
+            wt.SaveToFile("");
+            wt.places.SaveToFile("");
+        }
+
+        private static Task Add(Task parent, string name, Task.enuTmMethod method, Task.enuStatus status)
+        {
+            Task t = new Task { Name = name, TmMethod = method, DoneStatus = status, BeginTime = new DateTime(2026, 1, 2, 3, 4, 0) };
+            parent.SubTasks.Add(t);
+            return t;
+        }
+
+        public void Dispose()
+        {
+            if (form != null) form.Dispose();
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Evravel\ToDoList", false);
+        }
+
+        private void Start()
+        {
+            form = new DeviceMain();
+            Ui.OnShown("FormReg", f => Ui.Click(f, "b_try_Click"));
+            form.Show();
+        }
+
+        private TreeNode Node(string name)
+        {
+            foreach (TreeNode n in form.tv_task.Nodes)
+            {
+                if (n.Text == name) return n;
+                foreach (TreeNode s in n.Nodes) if (s.Text == name) return s;
+            }
+            return null;
+        }
+
+        private ListView List()
+        {
+            return Ui.Get<ListView>(form, "lv_list");
+        }
+
+        private string Items()
+        {
+            string s = "";
+            foreach (ListViewItem i in List().Items) s += i.Text + ";";
+            return s;
+        }
+
+        private Task.enuStatus Saved(string name)
+        {
+            WorkingTasks saved = new WorkingTasks();
+            saved.LoadFromFile("");
+            return Find(saved.RootTask, name).DoneStatus;
+        }
+
+        private static Task Find(Task parent, string name)
+        {
+            foreach (Task t in parent.SubTasks.Tasks)
+            {
+                if (t.Name == name) return t;
+                Task found = Find(t, name);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        private void Menu(string item)
+        {
+            Ui.Get<MenuItem>(form, item).PerformClick();
+        }
+
+        [Fact]
+        public void StartsBehindRegistrationInTheTrialAndWritesItsOptions()
+        {
+            form = new DeviceMain();
+            string said = null;
+            Ui.OnShown("FormReg", f =>
+            {
+                Ui.Get<TextBox>(f, "txt_code").Text = "1234567890";
+                Ui.Answer(DialogResult.OK, s => said = s);
+                Ui.Click(f, "b_reg_Click");
+                Ui.Click(f, "b_try_Click");
+            });
+            form.Show();
+            Assert.Equal("The registration code is not valid.", said);
+            Assert.Equal(TodoGlobal.Version.TryTime, TodoGlobal.version);
+            Assert.Equal(Task.enuStatus.ToDo, ((Task)Node("Shopping").Tag).DoneStatus);
+            Assert.True(Node("Report").Checked);
+            RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\Evravel\ToDoList");
+            Assert.Equal(dir, key.GetValue("filepath"));
+            Assert.Equal(ConstantValue.AppPath, key.GetValue("apppath"));
+            Assert.Equal("0", key.GetValue("regtype"));
+            Assert.Null(key.GetValue(ConstantValue.RegCodeName));
+            Assert.False(Ui.Get<MenuItem>(form, "m_addtaskbef").Enabled);
+            Assert.False(Ui.Get<MenuItem>(form, "m_addtasksub").Enabled);
+            ComboBox filter = Ui.Get<ComboBox>(form, "cb_filter");
+            Assert.Equal(new[] { "All", "DueTime", "Once" }, new[] { filter.Items[0].ToString(), filter.Items[1].ToString(), filter.Items[2].ToString() });
+        }
+
+        [Fact]
+        public void LeavingRegistrationEndsTheProgram()
+        {
+            form = new DeviceMain();
+            Ui.OnShown("FormReg", f => f.Close());
+            // as Show would, without Mono going on to set the menu of the closed form
+            Ui.Click(form, "FormMain_Load");
+            Assert.True(form.closetag);
+            Assert.Null(Ui.Get<ListView>(form, "lv_list"));
+            // the quit it posted ends no later test's dialogs
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void WithoutAPlacesFileTheAnyPlaceEntryStands()
+        {
+            File.Delete(dir + "AppPlaces.xml");
+            Start();
+            Assert.Equal(new[] { ConstantValue.ctAnyPlace }, form.workingtasks.places.places);
+        }
+    
+        [Fact]
+        public void TaskTabChecksSearchesFiltersAndEndsTheSearch()
+        {
+            Start();
+            Node("Call").Checked = true;
+            Assert.Equal(Task.enuStatus.Done, Saved("Call"));
+
+            TextBox search = Ui.Get<TextBox>(form, "txt_task");
+            search.Focus();
+            search.Text = "l";
+            Ui.Click(form, "cb_filter_SelectedIndexChanged");
+            Assert.False(form.tv_task.Visible);
+            Assert.Equal("Milk;Call;", Items());
+            ComboBox filter = Ui.Get<ComboBox>(form, "cb_filter");
+            filter.Focus();
+            filter.SelectedIndex = 1;
+            Assert.Equal("Report;", Items());
+
+            Ui.Click(form, "pic_search_Click");
+            Assert.True(form.tv_task.Visible);
+            Assert.Equal(3, form.tv_task.Nodes.Count);
+        }
+    
+        [Fact]
+        public void ToDoAndDoneTabsListByPlaceAndCheckingMarksDone()
+        {
+            Start();
+            TabControl tabs = Ui.Get<TabControl>(form, "t_main");
+            ComboBox place = Ui.Get<ComboBox>(form, "cb_place");
+            tabs.SelectedIndex = 1;
+            Assert.Equal("Shopping;Milk;Call;", Items());
+            place.SelectedIndex = 2;
+            Assert.Equal("Office", place.Text);
+            Assert.Equal("Milk;", Items());
+            List().Items[0].Checked = true;
+            Assert.Equal(Task.enuStatus.Done, Saved("Milk"));
+
+            tabs.SelectedIndex = 2;
+            place.SelectedIndex = 0;
+            Assert.Equal("Milk;Report;", Items());
+            Assert.Equal("01/02/2026 03:04:00", List().Items[1].SubItems[2].Text);
+            place.SelectedIndex = 2;
+            Assert.Equal("Milk;", Items());
+        }
+
+        [Fact]
+        public void TaskMenuViewsMarksRemovesAndMovesAndSavesAtOnce()
+        {
+            Start();
+            form.tv_task.Focus();
+            form.tv_task.SelectedNode = Node("Call");
+            Menu("m_todo");
+            Assert.Equal(Task.enuStatus.Done, Saved("Call"));
+            Menu("m_done");
+            Assert.Equal(Task.enuStatus.ToDo, Saved("Call"));
+
+            Ui.OnShown("FormTask", f =>
+            {
+                Assert.Equal("Call", Ui.Get<TextBox>(f, "txt_name").Text);
+                Ui.Get<TextBox>(f, "txt_name").Text = "Call home";
+                Ui.Click(f, "b_ok_Click");
+            });
+            Menu("m_task");
+            Assert.Equal("Call home", form.tv_task.SelectedNode.Text);
+
+            Ui.Answer(DialogResult.Yes);
+            form.tv_task.Focus();
+            Menu("m_remove");
+            Assert.Null(Node("Call home"));
+            Assert.Null(Find(Load().RootTask, "Call home"));
+            form.tv_task.Focus();
+            Menu("m_unremove");
+            Assert.Equal("Call home", form.tv_task.Nodes[2].Text);
+
+            form.tv_task.SelectedNode = form.tv_task.Nodes[2];
+            Menu("m_moveup");
+            Assert.Equal("Call home", Load().RootTask.SubTasks.Tasks[1].Name);
+            Menu("m_downalevel");
+            Assert.Equal("Call home", Load().RootTask.SubTasks.Tasks[0].SubTasks.Tasks[1].Name);
+            Menu("m_upalevel");
+            Menu("m_movedowm");
+            Assert.Equal("Shopping;Call home;Report;", string.Join("", Load().RootTask.SubTasks.Tasks.ConvertAll(t => t.Name + ";")));
+        }
+
+        private WorkingTasks Load()
+        {
+            WorkingTasks saved = new WorkingTasks();
+            saved.LoadFromFile("");
+            return saved;
+        }
+
+        [Fact]
+        public void MenuPlacesSettingsLoadHelpAboutAndExit()
+        {
+            Start();
+            Ui.OnShown("FormPlaces", f =>
+            {
+                Ui.Click(f, "addPlaceToolStripMenuItem_Click");
+                Ui.Get<TextBox>(f, "txt_place").Text = "Garden";
+                Ui.Click(f, "b_add_Click");
+                Ui.Click(f, "b_place_Click");
+            });
+            Menu("m_places");
+            Assert.Equal("Garden", Ui.Get<ComboBox>(form, "cb_place").Items[3].ToString());
+            Places saved = new Places();
+            saved.LoadFromFile("");
+            Assert.Equal("Garden", saved.places[2].Name);
+
+            Ui.OnShown("FormSettings", f =>
+            {
+                Ui.Get<CheckBox>(f, "chk_notify").Checked = false;
+                Ui.Click(f, "b_ok_Click");
+            });
+            Menu("m_setting");
+            device::Evravel.ToDoList.Setting setting = new device::Evravel.ToDoList.Setting();
+            setting.LoadSettings();
+            Assert.False(setting.ShowNotify);
+
+            string said = null;
+            Ui.Answer(DialogResult.OK, s => said = s);
+            Menu("m_load");
+            Assert.StartsWith("Files form PC are not founded", said);
+            WorkingTasks pc = new WorkingTasks();
+            pc.RootTask.SubTasks.Add(new Task { Name = "From PC" });
+            pc.SaveToFile(dir + "AllTasksformpc.xml");
+            File.Copy(dir + "AppPlaces.xml", dir + "AllPlacesformpc.xml");
+            Ui.Answer(DialogResult.Yes);
+            Menu("m_load");
+            Assert.Equal("From PC", form.tv_task.Nodes[0].Text);
+            Assert.NotNull(Find(LoadFile(dir + "AllTasksbackup.xml"), "Report"));
+            Assert.True(File.Exists(dir + "AppPlacesbackup.xml"));
+
+            string page = Ui.Browser();
+            Menu("m_help");
+            Ui.Pump(() => File.Exists(page));
+            Assert.Contains("Evravel Todo Help.htm", File.ReadAllText(page));
+            Assert.True(File.Exists(ConstantValue.AppPath + "Help/Evravel Todo Help.htm"));
+
+            bool about = false;
+            Ui.OnShown("FormAbout", f => { about = true; f.Close(); });
+            Menu("m_about");
+            Assert.True(about);
+
+            form.workingtasks.RootTask.SubTasks.Add(new Task { Name = "Last" });
+            Menu("m_exit");
+            Assert.NotNull(Find(Load().RootTask, "Last"));
+        }
+
+        private static Task LoadFile(string path)
+        {
+            WorkingTasks w = new WorkingTasks();
+            w.LoadFromFile(path);
+            return w.RootTask;
+        }
+
+        private Task Due()
+        {
+            Task due = Add(wt.RootTask, "Due", Task.enuTmMethod.DueTime, Task.enuStatus.ToDo);
+            due.BeginTime = DateTime.Now.AddSeconds(1);
+            wt.SaveToFile("");
+            Start();
+            return Find(form.workingtasks.RootTask, "Due");
+        }
+
+        [Fact]
+        public void ADueTaskIsRemindedAtItsTimeAndMarkedDone()
+        {
+            Task due = Due();
+            Assert.Equal(Task.enuStatus.ToDo, due.DoneStatus);
+            Ui.Pump(() => due.DoneStatus == Task.enuStatus.Done);
+            Assert.Equal(Task.enuStatus.Done, due.DoneStatus);
+            Form reminder = null;
+            foreach (Form f in Application.OpenForms) if (f.Text == "Reminder") reminder = f;
+            Assert.Contains("Due", reminder.Controls[0].Text);
+            reminder.Close();
+        }
+
+        [Fact]
+        public void NoReminderWhileTheSettingIsOff()
+        {
+            TodoGlobal.CreateOption("shownotify", "0");
+            Task due = Due();
+            DateTime end = DateTime.Now.AddSeconds(2);
+            Ui.Pump(() => DateTime.Now > end);
+            Assert.Equal(Task.enuStatus.ToDo, due.DoneStatus);
+        }
+
+        [Fact]
+        public void KeysMoveBetweenListAndTabsAndEnterOpensTheTask()
+        {
+            Start();
+            Ui.Get<TabControl>(form, "t_main").SelectedIndex = 1;
+            Ui.Call(form, "FormMain_KeyDown", null, new KeyEventArgs(Keys.Up));
+            Assert.True(List().Focused);
+            List().Items[2].Selected = true;
+            Ui.Call(form, "FormMain_KeyDown", null, new KeyEventArgs(Keys.Down));
+            Assert.True(Ui.Get<TabControl>(form, "t_main").Focused);
+
+            List().Focus();
+            string opened = null;
+            Ui.OnShown("FormTask", f => { opened = Ui.Get<TextBox>(f, "txt_name").Text; Ui.Click(f, "b_cancel_Click"); });
+            Ui.Call(form, "FormMain_KeyDown", null, new KeyEventArgs(Keys.Return));
+            Assert.Equal("Call", opened);
+        }
+    }
+}
