@@ -167,8 +167,8 @@ namespace TodoList_for_PC
             this.cb_place.DropDownStyle = ComboBoxStyle.DropDownList;
             this.cb_place.Location = new Point(80, 72);
             this.cb_place.Size = new Size(96, 20);
-            this.b_places.Location = new Point(180, 72);
-            this.b_places.Size = new Size(50, 20);
+            this.b_places.Location = new Point(180, 71);
+            this.b_places.Size = new Size(50, 23);
             this.b_places.Text = "Places";
             this.b_places.Click += new EventHandler(this.b_places_Click);
             this.NewLabel("Importance:", 96);

@@ -542,7 +542,7 @@ namespace Evravel.ToDoList
 				lv_list.CheckBoxes=true;
 				lv_list.Parent = p_list;
 
-				p_list.ResumeLayout(false);//恢复布局
+				p_list.ResumeLayout(true);//恢复布局
 			}
 		}
 
@@ -560,7 +560,7 @@ namespace Evravel.ToDoList
 				lv_list.CheckBoxes=true;
 				lv_list.Parent = tp_todo;
 
-				tp_todo.ResumeLayout(false);//恢复布局
+				tp_todo.ResumeLayout(true);//恢复布局
 			}
 		}
 
@@ -576,7 +576,7 @@ namespace Evravel.ToDoList
 				lv_list.CheckBoxes=false;
 				lv_list.Parent = tp_done;
 
-				tp_done.ResumeLayout(false);//恢复布局
+				tp_done.ResumeLayout(true);//恢复布局
 			}
 		}
 
