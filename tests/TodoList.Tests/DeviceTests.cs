@@ -180,6 +180,7 @@ namespace TodoList.Tests
             ComboBox place = Ui.Get<ComboBox>(form, "cb_place");
             tabs.SelectedIndex = 1;
             Assert.Equal("Shopping;Milk;Call;", Items());
+            Assert.Equal(List().Parent.ClientSize, List().Size);
             place.SelectedIndex = 2;
             Assert.Equal("Office", place.Text);
             Assert.Equal("Milk;", Items());

@@ -100,6 +100,12 @@ namespace TodoList.Tests
             Assert.Equal(2, form.tv_task.Nodes.Count);
             Assert.True(Node("Shopping/Milk").Checked);
             Assert.True(File.Exists(Path.Combine(Environment.CurrentDirectory, "Temp", "AllTasks.xml")));
+            string asked = null;
+            Ui.Answer(DialogResult.No, s => asked = s);
+            Ui.Call(form, "timer1_Tick", Ui.Get<Timer>(form, "timer1"), EventArgs.Empty);
+            Assert.Null(asked);
+            Ui.Click(form, "loadTaskToolStripMenuItem_Click");
+            Assert.Equal("Reload your tasks from device?", asked);
             form.Dispose();
 
             File.Move(device + "AllTasks.xml", device + "AllTasks.bak");
