@@ -2297,6 +2297,9 @@ namespace Evravel.ToDoList
 					SetMenuEnabled(true,false,true,true);
 				}
 			}//第三页
+			// The context menu's add items follow the main menu's, so the trial keeps them off too.
+			m2_addtasksub.Enabled=m_addtasksub.Enabled;
+			m2_addtaskbef.Enabled=m_addtaskbef.Enabled;
 		}
 		#endregion
 		#endregion

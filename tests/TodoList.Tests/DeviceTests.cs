@@ -124,6 +124,9 @@ namespace TodoList.Tests
             Assert.Null(key.GetValue(ConstantValue.RegCodeName));
             Assert.False(Ui.Get<MenuItem>(form, "m_addtaskbef").Enabled);
             Assert.False(Ui.Get<MenuItem>(form, "m_addtasksub").Enabled);
+            Ui.Click(form, "contextMenu_Popup");
+            Assert.False(Ui.Get<MenuItem>(form, "m2_addtaskbef").Enabled);
+            Assert.False(Ui.Get<MenuItem>(form, "m2_addtasksub").Enabled);
             ComboBox filter = Ui.Get<ComboBox>(form, "cb_filter");
             Assert.Equal(new[] { "All", "DueTime", "Once" }, new[] { filter.Items[0].ToString(), filter.Items[1].ToString(), filter.Items[2].ToString() });
         }
