@@ -73,11 +73,7 @@ namespace Evravel.ToDoList
 			{
 				near.SubTasks.Add(task);
 			}
-			Shown(task);
-			if (AddItem != null)
-			{
-				AddItem(this, new TaskEventArgs(task));
-			}
+			Added(task);
 		}
 
 		public void Done(Task task, bool done)
@@ -137,18 +133,19 @@ namespace Evravel.ToDoList
 			}
 			removed.Remove(task);
 			place.Key.SubTasks.Insert(place.Value, task);
-			Shown(task);
-			if (AddItem != null)
-			{
-				AddItem(this, new TaskEventArgs(task));
-			}
+			Added(task);
 		}
 
-		private void Shown(Task task)
+		//shows a task that now stands in the tree, and raises AddItem
+		private void Added(Task task)
 		{
 			foreach (ViewTreeView view in views)
 			{
 				view.Add(task);
+			}
+			if (AddItem != null)
+			{
+				AddItem(this, new TaskEventArgs(task));
 			}
 		}
 	}
