@@ -14,7 +14,7 @@ namespace Evravel.ToDoList
 			Label label = new Label();
 			label.Dock = DockStyle.Fill;
 			label.TextAlign = ContentAlignment.MiddleCenter;
-			label.Text = "Evravel ToDo\r\nVersion " + Application.ProductVersion + "\r\n\r\nA task manager for the PC and the device.";
+			label.Text = "Evravel ToDo\r\nVersion " + typeof(FormAbout).Assembly.GetName().Version + "\r\n\r\nA task manager for the PC and the device.";
 			Button ok = new Button();
 			ok.Text = "OK";
 			ok.Dock = DockStyle.Bottom;
