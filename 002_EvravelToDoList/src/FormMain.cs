@@ -2115,13 +2115,17 @@ namespace Evravel.ToDoList
 
 		private void ListSearchHide()
 		{
+			// A search (its list filling the page) filtered the tree as well; as it ends the tree
+			// shows every task again.
+			if (p_list.Dock == DockStyle.Fill)
+			{
+				viewmanager.Refresh();
+			}
 			p_list.Dock =DockStyle.None;
 			p_list.Height=0;
 			// The panel is collapsed to zero height and undocked so the tree fills the page again.
 			p_list.Visible=false;
 			tv_task.Visible=true;
-			// The search filtered the tree as well; with the search over it shows every task again.
-			viewmanager.Refresh();
 		}
 		private void FormMain_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
