@@ -51,11 +51,12 @@ namespace TodoList_for_PC
         }
 
         /// <summary>
-        /// hkey 0x80000001 is HKEY_CURRENT_USER; gives 0 when the key does not exist.
+        /// The callers open keys under HKEY_CURRENT_USER (0x80000001) only; gives 0 when the key
+        /// does not exist.
         /// </summary>
         public static UInt32 OpenKey(UInt32 hkey, String subkey)
         {
-            RegistryKey key = (hkey == 0x80000001 ? Registry.CurrentUser : openkeys[hkey]).OpenSubKey(subkey);
+            RegistryKey key = Registry.CurrentUser.OpenSubKey(subkey);
             if (key == null)
             {
                 return 0;
