@@ -667,8 +667,15 @@ namespace TodoList_for_PC
             this.p_taskform.SuspendLayout();
             f.Parent = this.p_taskform;
             f.Dock = DockStyle.Fill;
+            Boolean treefocused = tv_task.Focused;
             f.Show();
             this.p_taskform.ResumeLayout(false);
+            // Mono focuses the first field of a form shown in a panel; the tree keeps the focus,
+            // so Position and Edit Task still act on its selected task.
+            if (treefocused)
+            {
+                tv_task.Focus();
+            }
             //以上作为二级窗体显示
             if (needsave)
             {
@@ -1125,11 +1132,17 @@ namespace TodoList_for_PC
                             notLoadFile = true;
                         }
                     }
+                    else if (sender == null)
+                    {
+                        // Download with an empty tree has nothing to replace, so it loads at once.
+                        notLoadFile = true;
+                    }
                 }
                 if (notLoadFile)
                 {
                     // Cleared before loading so a failed or partial load is not retried on every
-                    // tick. The next attempt needs a disconnect or a confirmed reload prompt.
+                    // tick. The next attempt needs a disconnect, a confirmed reload prompt, or a Download
+                    // while the tree is empty.
                     notLoadFile = false;
                     progressbar = true;
                     toolStripProgressBar1.Visible = true;

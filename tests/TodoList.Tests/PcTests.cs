@@ -111,6 +111,15 @@ namespace TodoList.Tests
             File.Move(device + "AllTasks.xml", device + "AllTasks.bak");
             Start();
             Assert.Equal(2, form.tv_task.Nodes.Count);
+            form.Dispose();
+
+            // the device writes its tasks only after the first tick found none
+            File.Move(device + "AllTasks.bak", device + "Later.xml");
+            Start();
+            Assert.Empty(form.tv_task.Nodes);
+            File.Move(device + "Later.xml", device + "AllTasks.xml");
+            Ui.Click(form, "loadTaskToolStripMenuItem_Click");
+            Assert.Equal(2, form.tv_task.Nodes.Count);
         }
 
         [Fact]
@@ -256,6 +265,9 @@ namespace TodoList.Tests
 
             Select("Report");
             Ui.Click(form, "timer_select_Tick");
+            Ui.Click(form, "editToolStripMenuItem_DropDownOpening");
+            Assert.True(Ui.Get<ToolStripMenuItem>(form, "positionToolStripMenuItem").Enabled);
+            Ui.Click(form, "editTaskToolStripMenuItem_Click");
             Form editor = (Form)Ui.Get<Panel>(form, "p_taskform").Controls[0];
             Assert.Equal("Report", Ui.Get<TextBox>(editor, "txt_name").Text);
             Ui.Get<TextBox>(editor, "txt_name").Text = "Report 2";
