@@ -670,7 +670,7 @@ namespace Evravel.ToDoList
 			taskNotifies = new Notifies(this);
 			taskNotifies.NotifyDone +=new NotifyEventHandler(taskNotifies_NotifyDone);
 			taskNotifies.ClearNotify();
-			// The queue is cleared and rebuilt from top-level tasks only, then the next reminder
+			// The queue is cleared and rebuilt from the tasks at every level, then the next reminder
 			// is armed. Clearing first keeps a second call from queueing duplicates.
 			taskNotifies.GetAllNotify(workingtasks.RootTask.SubTasks.Tasks);//将所有带提醒的任务加入队列
 			taskNotifies.GetNextNotify();//设置下一次提醒
@@ -946,6 +946,10 @@ namespace Evravel.ToDoList
 
 				workingtasks.LoadFromFile("");
 				viewmanager.Refresh();
+				//the loaded tasks replace the old ones in the reminder queue
+				taskNotifies.ClearNotify();
+				taskNotifies.GetAllNotify(workingtasks.RootTask.SubTasks.Tasks);
+				taskNotifies.GetNextNotify();
 				this.RefreshCurrent(false);
 				TodoGlobal.SetCursor(false);
 			}

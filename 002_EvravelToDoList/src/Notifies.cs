@@ -27,9 +27,10 @@ namespace Evravel.ToDoList
 	public delegate void NotifyEventHandler(object sender, NotifiesEventArgs args);
 
 	/// <summary>
-	/// The reminders of the DueTime tasks still to do, each at its task's BeginTime. The next one
-	/// is armed on a timer; when it is due it is shown, then raised in NotifyDone. None is armed
-	/// while the settings turn reminders off.
+	/// The reminders of the DueTime tasks still to do, at every level of the tree, each at its
+	/// task's BeginTime while that is still to come. The next one is armed on a timer; when it is
+	/// due it is shown, then raised in NotifyDone. None is armed while the settings turn reminders
+	/// off.
 	/// </summary>
 	public class Notifies
 	{
@@ -55,6 +56,7 @@ namespace Evravel.ToDoList
 			foreach (Task task in tasks)
 			{
 				AddNotify(task);
+				GetAllNotify(task.SubTasks.Tasks);
 			}
 		}
 
@@ -63,9 +65,10 @@ namespace Evravel.ToDoList
 			return notifies.Find(delegate(Notify n) { return n.Tag == task; });
 		}
 
+		//an overdue task is not reminded, so it can stay to do
 		private bool Wanted(Task task)
 		{
-			return task.TmMethod == Task.enuTmMethod.DueTime && task.DoneStatus == Task.enuStatus.ToDo;
+			return task.TmMethod == Task.enuTmMethod.DueTime && task.DoneStatus == Task.enuStatus.ToDo && task.BeginTime > DateTime.Now;
 		}
 
 		public void AddNotify(Task task)

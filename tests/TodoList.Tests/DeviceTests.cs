@@ -261,6 +261,23 @@ namespace TodoList.Tests
             saved.LoadFromFile("");
             Assert.Equal("Garden", saved.places[2].Name);
 
+            string said = null;
+            Ui.Answer(DialogResult.OK, s => said = s);
+            Menu("m_load");
+            Assert.StartsWith("Files form PC are not founded", said);
+            WorkingTasks pc = new WorkingTasks();
+            pc.RootTask.SubTasks.Add(new Task { Name = "From PC", TmMethod = Task.enuTmMethod.DueTime, BeginTime = DateTime.Now.AddSeconds(1) });
+            pc.SaveToFile(dir + "AllTasksformpc.xml");
+            File.Copy(dir + "AppPlaces.xml", dir + "AllPlacesformpc.xml");
+            Ui.Answer(DialogResult.Yes);
+            Menu("m_load");
+            Assert.Equal("From PC", form.tv_task.Nodes[0].Text);
+            Assert.NotNull(Find(LoadFile(dir + "AllTasksbackup.xml"), "Report"));
+            Assert.True(File.Exists(dir + "AppPlacesbackup.xml"));
+            Task loaded = (Task)form.tv_task.Nodes[0].Tag;
+            Ui.Pump(() => loaded.DoneStatus == Task.enuStatus.Done);
+            Assert.Contains("From PC", Reminders());
+
             Ui.OnShown("FormSettings", f =>
             {
                 Ui.Get<CheckBox>(f, "chk_notify").Checked = false;
@@ -270,20 +287,6 @@ namespace TodoList.Tests
             device::Evravel.ToDoList.Setting setting = new device::Evravel.ToDoList.Setting();
             setting.LoadSettings();
             Assert.False(setting.ShowNotify);
-
-            string said = null;
-            Ui.Answer(DialogResult.OK, s => said = s);
-            Menu("m_load");
-            Assert.StartsWith("Files form PC are not founded", said);
-            WorkingTasks pc = new WorkingTasks();
-            pc.RootTask.SubTasks.Add(new Task { Name = "From PC" });
-            pc.SaveToFile(dir + "AllTasksformpc.xml");
-            File.Copy(dir + "AppPlaces.xml", dir + "AllPlacesformpc.xml");
-            Ui.Answer(DialogResult.Yes);
-            Menu("m_load");
-            Assert.Equal("From PC", form.tv_task.Nodes[0].Text);
-            Assert.NotNull(Find(LoadFile(dir + "AllTasksbackup.xml"), "Report"));
-            Assert.True(File.Exists(dir + "AppPlacesbackup.xml"));
 
             string page = Ui.Browser();
             Menu("m_help");
@@ -317,17 +320,35 @@ namespace TodoList.Tests
             return Find(form.workingtasks.RootTask, "Due");
         }
 
-        [Fact]
-        public void ADueTaskIsRemindedAtItsTimeAndMarkedDone()
+        private string Reminders()
         {
+            string text = "";
+            foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
+            {
+                if (f.Text == "Reminder") { text += f.Controls[0].Text; f.Close(); }
+            }
+            return text;
+        }
+
+        [Fact]
+        public void DueTasksAtEveryLevelAreRemindedAtTheirTimeAndMarkedDoneButOverdueOnesStayToDo()
+        {
+            Add(wt.RootTask.SubTasks.Tasks[0], "Sub due", Task.enuTmMethod.DueTime, Task.enuStatus.ToDo).BeginTime = DateTime.Now.AddSeconds(1);
+            Add(wt.RootTask, "Overdue", Task.enuTmMethod.DueTime, Task.enuStatus.ToDo);
             Task due = Due();
+            Task sub = Find(form.workingtasks.RootTask, "Sub due");
             Assert.Equal(Task.enuStatus.ToDo, due.DoneStatus);
-            Ui.Pump(() => due.DoneStatus == Task.enuStatus.Done);
+            form.tv_task.Focus();
+            form.tv_task.SelectedNode = Node("Report");
+            Menu("m_done");
+            Ui.Pump(() => due.DoneStatus == Task.enuStatus.Done && sub.DoneStatus == Task.enuStatus.Done);
             Assert.Equal(Task.enuStatus.Done, due.DoneStatus);
-            Form reminder = null;
-            foreach (Form f in Application.OpenForms) if (f.Text == "Reminder") reminder = f;
-            Assert.Contains("Due", reminder.Controls[0].Text);
-            reminder.Close();
+            Assert.Equal(Task.enuStatus.Done, sub.DoneStatus);
+            Assert.Equal(Task.enuStatus.ToDo, ((Task)Node("Report").Tag).DoneStatus);
+            Assert.Equal(Task.enuStatus.ToDo, Find(form.workingtasks.RootTask, "Overdue").DoneStatus);
+            string said = Reminders();
+            Assert.Contains("Sub due", said);
+            Assert.DoesNotContain("Overdue", said);
         }
 
         [Fact]
