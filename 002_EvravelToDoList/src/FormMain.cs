@@ -566,9 +566,10 @@ namespace Evravel.ToDoList
 
 		private void ListDoneShow()
 		{
-			pic_search_Click(null, EventArgs.Empty);
+			//only on the way in, so that a search typed on this tab keeps its text
 			if (lv_list.Parent!=tp_done)
 			{
+				pic_search_Click(null, EventArgs.Empty);
 				//悬挂List
 				tp_done.SuspendLayout();//挂起布局
 
@@ -1593,6 +1594,11 @@ namespace Evravel.ToDoList
 					LoadTaskResult();
 				}
 			}
+			else if (this.t_main.SelectedIndex==2)
+			{
+				//typing on the Done tab searches the Done list
+				this.cb_place_SelectedValueChanged(null,EventArgs.Empty);
+			}
 			// The typing timer also calls this method, so it is stopped here. That runs one search
 			// per pause in typing instead of repeated searches.
 			if (inputTimer!=null)
@@ -2054,6 +2060,9 @@ namespace Evravel.ToDoList
 				txt_task.Visible=true;
 				cb_place.Dock = DockStyle.Right;
 				cb_place.Visible=true;
+				//back from filling the header on the Todo tab, with the filter's width; set once
+				//shown, for Mono sizes a hidden combo again as it shows
+				cb_place.Width = cb_filter.Width;
 			}
 			this.panel1.ResumeLayout(false);
 		}

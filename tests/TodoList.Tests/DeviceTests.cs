@@ -196,6 +196,14 @@ namespace TodoList.Tests
             Assert.Equal("01/02/2026 03:04:00", List().Items[1].SubItems[2].Text);
             place.SelectedIndex = 2;
             Assert.Equal("Milk;", Items());
+
+            TextBox search = Ui.Get<TextBox>(form, "txt_task");
+            Assert.True(search.Width > place.Width);
+            place.SelectedIndex = 0;
+            search.Focus();
+            search.Text = "Rep";
+            Ui.Call(Ui.Get<Timer>(form, "inputTimer"), "OnTick", EventArgs.Empty);
+            Assert.Equal("Report;", Items());
         }
 
         [Fact]
