@@ -439,8 +439,10 @@ namespace TodoList_for_PC
         private void SetContextTaskMenu()
         {
             // These are the same item instances the Edit menu shows. A ToolStripItem belongs to
-            // one owner at a time, so adding them here takes them out of the Edit menu.
+            // one owner at a time, so they are first taken out of the Edit menu; Mono does not
+            // show an item added here while it still stands there.
             // SetMenuStripMenu puts them back when that menu opens.
+            editToolStripMenuItem.DropDownItems.Clear();
             contextMenu.Items.Clear();
             contextMenu.Items.AddRange(new ToolStripItem[] 
                 {
@@ -464,6 +466,7 @@ namespace TodoList_for_PC
         {
             // Takes the shared items back from the context menu, in the same order as there, so
             // both menus look alike.
+            contextMenu.Items.Clear();
             editToolStripMenuItem.DropDownItems.Clear();
             editToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[]
                 {

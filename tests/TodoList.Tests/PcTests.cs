@@ -282,8 +282,20 @@ namespace TodoList.Tests
             Ui.Click(form, "unRemoveToolStripMenuItem_Click");
             Assert.Equal("Shopping(Milk;);Before report;Report 2(Under report;);", Tree(form.tv_task.Nodes));
 
-            Select("Report 2");
-            Ui.Click(form, "moveUpToolStripMenuItem_Click");
+            // a right-click selects the node; both menus show the shared items in turn
+            System.Drawing.Rectangle at = Node("Report 2").Bounds;
+            Ui.Call(form, "tv_task_MouseDown", form.tv_task, new MouseEventArgs(MouseButtons.Right, 1, at.X + 2, at.Y + 2, 0));
+            ContextMenuStrip context = Ui.Get<ContextMenuStrip>(form, "contextMenu");
+            context.Show(form.tv_task, at.Location);
+            Assert.Equal(11, context.Items.Count);
+            foreach (ToolStripItem item in context.Items) Assert.Same(context, item.GetCurrentParent());
+            Ui.Get<ToolStripMenuItem>(form, "moveUpToolStripMenuItem").PerformClick();
+            context.Close();
+            ToolStripMenuItem edit = Ui.Get<ToolStripMenuItem>(form, "editToolStripMenuItem");
+            edit.ShowDropDown();
+            Assert.Equal(11, edit.DropDownItems.Count);
+            foreach (ToolStripItem item in edit.DropDownItems) Assert.Same(edit.DropDown, item.GetCurrentParent());
+            edit.HideDropDown();
             Ui.Click(form, "downALevelToolStripMenuItem_Click");
             Assert.Equal("Shopping(Milk;Report 2(Under report;););Before report;", Tree(form.tv_task.Nodes));
             Ui.Click(form, "moveUpToolStripMenuItem_Click");
