@@ -390,8 +390,8 @@ namespace Evravel.ToDoList
 			Task task = args.Task;
 			if (task!=null)
 			{
-				// A deleted task leaves the reminder queue, and the next reminder is re-armed in
-				// case it was the one pending.
+				// A deleted task leaves the reminder queue with its sub-tasks, and the next reminder
+				// is re-armed in case it was the one pending.
 				taskNotifies.DeleteNotify(task);
 				taskNotifies.GetNextNotify();
 			}
@@ -414,6 +414,14 @@ namespace Evravel.ToDoList
 		private void SubTasks_AddItem(object sender , TaskEventArgs args)
 		{
 			Task task = args.Task;
+			if (task!=null)
+			{
+				// A task that comes into the tree is queued with its due sub-tasks, and the next
+				// reminder is re-armed in case it is the earliest.
+				taskNotifies.AddNotify(task);
+				taskNotifies.GetAllNotify(task.SubTasks.Tasks);
+				taskNotifies.GetNextNotify();
+			}
 		}
 
 

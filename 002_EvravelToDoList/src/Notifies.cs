@@ -96,9 +96,14 @@ namespace Evravel.ToDoList
 			}
 		}
 
+		//a task leaves the queue with its sub-tasks at every level
 		public void DeleteNotify(Task task)
 		{
 			notifies.Remove(Find(task));
+			foreach (Task sub in task.SubTasks.Tasks)
+			{
+				DeleteNotify(sub);
+			}
 		}
 
 		/// <summary>

@@ -274,7 +274,7 @@ namespace TodoList.Tests
             Menu("m_load");
             Assert.StartsWith("Files form PC are not founded", said);
             WorkingTasks pc = new WorkingTasks();
-            pc.RootTask.SubTasks.Add(new Task { Name = "From PC", TmMethod = Task.enuTmMethod.DueTime, BeginTime = DateTime.Now.AddSeconds(1) });
+            pc.RootTask.SubTasks.Add(new Task { Name = "From PC", TmMethod = Task.enuTmMethod.DueTime, BeginTime = DateTime.Now.AddSeconds(2) });
             pc.SaveToFile(dir + "AllTasksformpc.xml");
             File.Copy(dir + "AppPlaces.xml", dir + "AllPlacesformpc.xml");
             Ui.Answer(DialogResult.Yes);
@@ -319,10 +319,10 @@ namespace TodoList.Tests
             return w.RootTask;
         }
 
-        private Task Due()
+        private Task Due(int seconds)
         {
             Task due = Add(wt.RootTask, "Due", Task.enuTmMethod.DueTime, Task.enuStatus.ToDo);
-            due.BeginTime = DateTime.Now.AddSeconds(1);
+            due.BeginTime = DateTime.Now.AddSeconds(seconds);
             wt.SaveToFile("");
             Start();
             return Find(form.workingtasks.RootTask, "Due");
@@ -341,14 +341,26 @@ namespace TodoList.Tests
         [Fact]
         public void DueTasksAtEveryLevelAreRemindedAtTheirTimeAndMarkedDoneButOverdueOnesStayToDo()
         {
-            Add(wt.RootTask.SubTasks.Tasks[0], "Sub due", Task.enuTmMethod.DueTime, Task.enuStatus.ToDo).BeginTime = DateTime.Now.AddSeconds(1);
+            Add(wt.RootTask.SubTasks.Tasks[0], "Sub due", Task.enuTmMethod.DueTime, Task.enuStatus.ToDo).BeginTime = DateTime.Now.AddSeconds(2);
             Add(wt.RootTask, "Overdue", Task.enuTmMethod.DueTime, Task.enuStatus.ToDo);
-            Task due = Due();
+            Add(Add(wt.RootTask, "Plan", Task.enuTmMethod.Once, Task.enuStatus.ToDo), "Book", Task.enuTmMethod.DueTime, Task.enuStatus.ToDo).BeginTime = DateTime.Now.AddSeconds(3);
+            Task due = Due(4);
             Task sub = Find(form.workingtasks.RootTask, "Sub due");
             Assert.Equal(Task.enuStatus.ToDo, due.DoneStatus);
             form.tv_task.Focus();
             form.tv_task.SelectedNode = Node("Report");
             Menu("m_done");
+            // removing a task drops its sub-tasks' reminders; a task put back is reminded again
+            Task book = Find(form.workingtasks.RootTask, "Book");
+            foreach (string name in new[] { "Plan", "Due" })
+            {
+                form.tv_task.SelectedNode = Node(name);
+                Ui.Answer(DialogResult.Yes);
+                form.tv_task.Focus();
+                Menu("m_remove");
+            }
+            form.tv_task.Focus();
+            Menu("m_unremove");
             Ui.Pump(() => due.DoneStatus == Task.enuStatus.Done && sub.DoneStatus == Task.enuStatus.Done);
             Assert.Equal(Task.enuStatus.Done, due.DoneStatus);
             Assert.Equal(Task.enuStatus.Done, sub.DoneStatus);
@@ -357,14 +369,16 @@ namespace TodoList.Tests
             string said = Reminders();
             Assert.Contains("Sub due", said);
             Assert.DoesNotContain("Overdue", said);
+            Assert.DoesNotContain("Book", said);
+            Assert.Equal(Task.enuStatus.ToDo, book.DoneStatus);
         }
 
         [Fact]
         public void NoReminderWhileTheSettingIsOff()
         {
             TodoGlobal.CreateOption("shownotify", "0");
-            Task due = Due();
-            DateTime end = DateTime.Now.AddSeconds(2);
+            Task due = Due(2);
+            DateTime end = DateTime.Now.AddSeconds(3);
             Ui.Pump(() => DateTime.Now > end);
             Assert.Equal(Task.enuStatus.ToDo, due.DoneStatus);
         }
