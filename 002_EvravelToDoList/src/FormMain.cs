@@ -532,7 +532,9 @@ namespace Evravel.ToDoList
 
 		private void ListSearchShow()
 		{
+			Image oldimage=this.pic_search.Image;
 			this.pic_search.Image = new Bitmap(ConstantValue.AppPath + @"icon\cancel.gif");
+			if (oldimage!=null) oldimage.Dispose();
 			this.pic_search.Enabled=true;
 			
 			// The list is re-parented only when it is elsewhere or its panel is hidden, so
@@ -981,7 +983,7 @@ namespace Evravel.ToDoList
 		/// <param name="e"></param>
 		private void m_help_Click(object sender, System.EventArgs e)
 		{
-			System.Diagnostics.Process.Start("iexplore.exe",ConstantValue.AppPath+@"Help\Evravel Todo Help.htm");
+			System.Diagnostics.Process.Start("iexplore.exe","\""+ConstantValue.AppPath+@"Help\Evravel Todo Help.htm"+"\"");
 		}
 
 		/// <summary>
@@ -1580,7 +1582,9 @@ namespace Evravel.ToDoList
 					// tree shows everything.
 					if (searchtext == "" || searchtext == string.Empty)
 					{
+						Image oldimage=this.pic_search.Image;
 						this.pic_search.Image = new Bitmap(ConstantValue.AppPath + @"icon\search.gif");
+						if (oldimage!=null) oldimage.Dispose();
 						this.pic_search.Enabled=false;
 						ListSearchHide();
 					}
@@ -2119,7 +2123,9 @@ namespace Evravel.ToDoList
 		private void pic_search_Click(object sender, System.EventArgs e)
 		{
 			this.txt_task_LostFocus(null, EventArgs.Empty);
+			Image oldimage=this.pic_search.Image;
 			this.pic_search.Image = new Bitmap(ConstantValue.AppPath + @"icon\search.gif");
+			if (oldimage!=null) oldimage.Dispose();
 			this.pic_search.Enabled=false;
 			ListSearchHide();
 			// The handler is detached while the index is reset. This keeps setting SelectedIndex
