@@ -235,7 +235,7 @@ namespace TodoList_for_PC
                 RAPI.UninitRapi();
             }
             FileInfo f = new FileInfo(targetfile);
-            if (f.Length > 0)
+            if (f.Exists && f.Length > 0)
             {
                 workingtasks.places.Clear();
                 workingtasks.places.LoadFromFile(targetfile);
@@ -257,7 +257,7 @@ namespace TodoList_for_PC
                 RAPI.UninitRapi();
             }
             FileInfo f = new FileInfo(targetfile);
-            if (f.Length > 0)
+            if (f.Exists && f.Length > 0)
             {
                 workingtasks.LoadFromFile(targetfile);
                 pctasksname = targetfile;
@@ -319,6 +319,8 @@ namespace TodoList_for_PC
                 sFPath= RAPI.ReadRegString(hkey, "filepath");
                 if (sFPath == String.Empty || sFPath == "")
                 {
+                    RAPI.CloseKey(hkey);
+                    RAPI.UninitRapi();
                     return false;
                 }
                 // The folder value is joined without a separator, so it must end in one: a folder
@@ -330,6 +332,8 @@ namespace TodoList_for_PC
                 sFPath = RAPI.ReadRegString(hkey, "apppath");
                 if (sFPath == String.Empty || sFPath == "")
                 {
+                    RAPI.CloseKey(hkey);
+                    RAPI.UninitRapi();
                     return false;
                 }
                 tasksfilebak = sFPath + stasksfilebak;
@@ -339,6 +343,8 @@ namespace TodoList_for_PC
                 sFPath = RAPI.ReadRegString(hkey, "regtype");
                 if (sFPath == String.Empty || sFPath == "")
                 {
+                    RAPI.CloseKey(hkey);
+                    RAPI.UninitRapi();
                     return false;
                 }
                 RAPI.CloseKey(hkey);
@@ -1201,13 +1207,13 @@ namespace TodoList_for_PC
         /// <summary>
         /// Upload writes AllPlacesformpc.xml and AllTasksformpc.xml into the device folders, so
         /// this method does not write the device's AllTasks.xml or AppPlaces.xml. It needs the temp
-        /// paths from an earlier device or local load.
+        /// paths from an earlier device or local load, and the device paths read from a cradled
+        /// device; without them it only asks for the device and writes nothing.
         /// </summary>
         private void uploadToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            workingtasks.places.SaveToFile(pcplacesname);
-            workingtasks.SaveToFile(pctasksname);
-            if (pcplacesname == ""||pctasksname==""||pcplacesname==String.Empty||pctasksname==String.Empty)
+            if (pcplacesname == ""||pctasksname==""||pcplacesname==String.Empty||pctasksname==String.Empty
+                || placesfilename == String.Empty || tasksfilename == String.Empty)
             {
                 ShowStatusMessage(connectphone);
                 return;
@@ -1295,7 +1301,7 @@ namespace TodoList_for_PC
             // on.
             if (helppath.StartsWith(filetag) && helppath.Length > filetag.Length)
                 helppath = helppath.Substring(filetag.Length, helppath.Length - filetag.Length);
-            Process.Start("iexplore.exe", helppath);
+            Process.Start("iexplore.exe", "\"" + helppath + "\"");
         }
 
         /// <summary>

@@ -140,6 +140,14 @@ namespace TodoList_for_PC
                 {
                     DialogResult result3 = MessageBox.Show("Can not Modify a Defalt Place", "Operate Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                 }
+                else if (this.txt_place.Text == "")
+                {
+                    MessageBox.Show("Place Name is Empty", "Operate Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+                }
+                else if (tag.Name != this.txt_place.Text && !this.CheckPlace(new Place(this.txt_place.Text)))
+                {
+                    MessageBox.Show(this.txt_place.Text + " has been add in", "Can not Add Place", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+                }
                 else if (tag != null)
                 {
                     // The Place object is shared with the caller's collection, so the change is
@@ -240,7 +248,8 @@ namespace TodoList_for_PC
         private void FormPlaces_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Only asks when something changed since load or the last save. Answering No skips the
-            // file write, but edits already made to the shared collection stay in memory.
+            // file write, but edits already made to the shared collection stay in memory. Cancel
+            // keeps the window open.
             if (this.placesupdate)
             {
                 DialogResult result = MessageBox.Show("Save places and quit?", "Save", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
@@ -250,6 +259,10 @@ namespace TodoList_for_PC
                 }
                 else if (result == DialogResult.No)
                 {
+                }
+                else
+                {
+                    e.Cancel = true;
                 }
             }
         }

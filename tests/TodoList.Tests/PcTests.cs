@@ -137,8 +137,22 @@ namespace TodoList.Tests
         [Fact]
         public void UploadWritesTheEditsForTheDevice()
         {
-            Cradle("1");
+            ConstantValue.DefaultSavePath = Ui.NewFolder();
             Start();
+            NewTask("addTaskToolStripMenuItem_Click", "Call");
+            Ui.Click(form, "uploadToolStripMenuItem_Click");
+            Assert.Empty(Directory.GetFiles(ConstantValue.DefaultSavePath));
+            string dir = Ui.NewFolder();
+            File.Copy(device + "AllTasks.xml", dir + "Mine.xml");
+            File.Copy(device + "AppPlaces.xml", dir + "PlaceofMine.xml");
+            Ui.Answer(DialogResult.OK);
+            AnswerFile("openfile", dir + "Mine.xml");
+            Ui.Click(form, "saveToolStripMenuItem_Click");
+            Ui.Click(form, "uploadToolStripMenuItem_Click");
+            Assert.Equal("Please connect your device", Status());
+
+            Cradle("1");
+            Ui.Click(form, "loadTaskToolStripMenuItem_Click");
             form.viewmanager.Done((Task)Node("Report").Tag, true);
             Ui.Answer(DialogResult.OK);
             Ui.Click(form, "uploadToolStripMenuItem_Click");
@@ -218,17 +232,21 @@ namespace TodoList.Tests
             Places saved = new Places();
             saved.LoadFromFile("");
             Assert.Equal(new[] { "Any Place", "Work" }, saved.places.ConvertAll(p => p.Name));
+            bool kept = false;
 
             Ui.OnShown("FormPlaces", f =>
             {
                 ListView list = Ui.Get<ListView>(f, "lv_places");
                 list.Items[1].Selected = true;
                 Ui.Click(f, "deletePlaceToolStripMenuItem_Click");
-
+                Ui.Answer(DialogResult.Cancel);
+                Ui.Click(f, "b_close_Click");
+                kept = f.Visible;
                 Ui.Answer(DialogResult.Yes);
                 Ui.Click(f, "b_close_Click");
             });
             Ui.Click(form, "placesToolStripMenuItem_Click");
+            Assert.True(kept);
             saved.LoadFromFile("");
             Assert.Equal(new[] { "Any Place" }, saved.places.ConvertAll(p => p.Name));
         }

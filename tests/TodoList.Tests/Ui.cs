@@ -101,7 +101,7 @@ namespace TodoList.Tests
         public static string Browser()
         {
             string dir = NewFolder();
-            File.WriteAllText(dir + "iexplore.exe", "#!/bin/sh\necho \"$*\" > " + dir + "page\n");
+            File.WriteAllText(dir + "iexplore.exe", "#!/bin/sh\necho \"$1\" > " + dir + "page\n");
             System.Diagnostics.Process.Start("chmod", "+x " + dir + "iexplore.exe").WaitForExit();
             Environment.SetEnvironmentVariable("PATH", dir + ":" + Environment.GetEnvironmentVariable("PATH"));
             return dir + "page";
