@@ -1210,6 +1210,7 @@ namespace Evravel.ToDoList
 			FormTask formtask=new FormTask(this);
 			formtask.formType=FormTask.enuFormType.TaskNew;
 			formtask.ShowDialog();
+			SaveAllFiles();
 		}
 		/// <summary>
 		/// 添加任务于前面
@@ -1222,6 +1223,7 @@ namespace Evravel.ToDoList
 			formtask.formType=FormTask.enuFormType.TaskNew;
 			formtask.Addbefore=true;
 			formtask.ShowDialog();
+			SaveAllFiles();
 		}
 		/// <summary>
 		/// 关于菜单
@@ -1663,6 +1665,7 @@ namespace Evravel.ToDoList
 			formtask.ShowDialog();
 			if (formtask.formType != FormTask.enuFormType.Cancel)
 			{
+				SaveAllFiles();
 				if (this.t_main.SelectedIndex==0)
 				{
 					if (this.lv_list.Focused)

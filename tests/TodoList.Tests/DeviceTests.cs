@@ -225,6 +225,7 @@ namespace TodoList.Tests
             });
             Menu("m_task");
             Assert.Equal("Call home", form.tv_task.SelectedNode.Text);
+            Assert.NotNull(Find(Load().RootTask, "Call home"));
 
             Ui.Answer(DialogResult.Yes);
             form.tv_task.Focus();
