@@ -139,6 +139,10 @@ namespace TodoList_for_PC
             viewmanager = new TaskTreeviewManager(workingtasks);
             viewtv = new ViewTreeView(tv_task, workingtasks);
             viewmanager.AddView(viewtv);
+            // Each change that the manager makes to a task marks the tasks to be uploaded.
+            viewmanager.AddItem += delegate { needsave = true; };
+            viewmanager.UpdateItem += delegate { needsave = true; };
+            viewmanager.DeleteItem += delegate { needsave = true; };
             taskv = new TaskView(workingtasks);
         }
         //载入System.Windows.Forms.treeView的类，数据来源
@@ -783,6 +787,7 @@ namespace TodoList_for_PC
                         viewtv.MoveBefore((Task)tv_task.SelectedNode.Parent.Nodes[tv_task.SelectedNode.Index - 1].Tag, task);
                     }
                 }
+                needsave = true;
                 tv_task.SelectedNode = viewtv.GetNode(task);//选中移动上来的项目
             }
         }
@@ -814,6 +819,7 @@ namespace TodoList_for_PC
                         viewtv.MoveBefore(task, (Task)tv_task.SelectedNode.Parent.Nodes[tv_task.SelectedNode.Index + 1].Tag);
                     }
                 }
+                needsave = true;
                 tv_task.SelectedNode = viewtv.GetNode(task);//选中移动下来的项目
             }
         }
@@ -834,6 +840,7 @@ namespace TodoList_for_PC
                 {
                     viewtv.MoveBefore((Task)tv_task.SelectedNode.Parent.Tag, task);
                 }
+                needsave = true;
                 tv_task.SelectedNode = viewtv.GetNode(task);//选中移动
             }
         }
@@ -865,6 +872,7 @@ namespace TodoList_for_PC
                         viewtv.MoveTo((Task)tv_task.SelectedNode.Parent.Nodes[tv_task.SelectedNode.Index - 1].Tag, task);
                     }
                 }
+                needsave = true;
                 tv_task.SelectedNode = viewtv.GetNode(task);//选中移动下来的项目
             }
         }
@@ -1094,8 +1102,8 @@ namespace TodoList_for_PC
         }
         /// <summary>
         /// Runs once a second (timer1.Interval is 1000) and is also called directly by the Download
-        /// menu. notLoadFile is true at start and after any tick that finds no device, so the first
-        /// connected tick after that loads from the device.
+        /// menu. notLoadFile is true at start and after any tick that finds no device while no edit
+        /// waits for upload, so the first connected tick after that loads from the device.
         /// </summary>
         private void timer1_Tick(object sender, EventArgs e)
         {
@@ -1175,7 +1183,8 @@ namespace TodoList_for_PC
             else
             {
                 ShowStatusMessage(drivenotconnect);
-                notLoadFile = true;
+                if (!needupload)
+                    notLoadFile = true;
             }
         }
 
@@ -1208,12 +1217,13 @@ namespace TodoList_for_PC
         /// Upload writes AllPlacesformpc.xml and AllTasksformpc.xml into the device folders, so
         /// this method does not write the device's AllTasks.xml or AppPlaces.xml. It needs the temp
         /// paths from an earlier device or local load, and the device paths read from a cradled
-        /// device; without them it only asks for the device and writes nothing.
+        /// device; without them, or with no device cradled, it only asks for the device and
+        /// writes nothing.
         /// </summary>
         private void uploadToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (pcplacesname == ""||pctasksname==""||pcplacesname==String.Empty||pctasksname==String.Empty
-                || placesfilename == String.Empty || tasksfilename == String.Empty)
+                || placesfilename == String.Empty || tasksfilename == String.Empty || connectStatus != ConnectStatus.connected)
             {
                 ShowStatusMessage(connectphone);
                 return;

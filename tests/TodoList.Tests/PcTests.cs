@@ -99,6 +99,7 @@ namespace TodoList.Tests
             Assert.Equal("Tasks load completed", Status());
             Assert.Equal(2, form.tv_task.Nodes.Count);
             Assert.True(Node("Shopping/Milk").Checked);
+            Assert.False(form.needsave);
             Assert.True(File.Exists(Path.Combine(Environment.CurrentDirectory, "Temp", "AllTasks.xml")));
             string asked = null;
             Ui.Answer(DialogResult.No, s => asked = s);
@@ -153,7 +154,15 @@ namespace TodoList.Tests
 
             Cradle("1");
             Ui.Click(form, "loadTaskToolStripMenuItem_Click");
+            form.needsave = false;
             form.viewmanager.Done((Task)Node("Report").Tag, true);
+            Assert.True(form.needsave);
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Evravel\ToDoList");
+            Ui.Call(form, "timer1_Tick", Ui.Get<Timer>(form, "timer1"), EventArgs.Empty);
+            Ui.Click(form, "uploadToolStripMenuItem_Click");
+            Assert.False(File.Exists(device + "AllTasksformpc.xml"));
+            Cradle("1");
+            Ui.Call(form, "timer1_Tick", Ui.Get<Timer>(form, "timer1"), EventArgs.Empty);
             Ui.Answer(DialogResult.OK);
             Ui.Click(form, "uploadToolStripMenuItem_Click");
             WorkingTasks up = new WorkingTasks();
@@ -299,6 +308,7 @@ namespace TodoList.Tests
             form.tv_task.Focus();
             Ui.Click(form, "unRemoveToolStripMenuItem_Click");
             Assert.Equal("Shopping(Milk;);Before report;Report 2(Under report;);", Tree(form.tv_task.Nodes));
+            form.needsave = false;
 
             // a right-click selects the node; both menus show the shared items in turn
             System.Drawing.Rectangle at = Node("Report 2").Bounds;
@@ -308,6 +318,7 @@ namespace TodoList.Tests
             Assert.Equal(11, context.Items.Count);
             foreach (ToolStripItem item in context.Items) Assert.Same(context, item.GetCurrentParent());
             Ui.Get<ToolStripMenuItem>(form, "moveUpToolStripMenuItem").PerformClick();
+            Assert.True(form.needsave);
             context.Close();
             ToolStripMenuItem edit = Ui.Get<ToolStripMenuItem>(form, "editToolStripMenuItem");
             edit.ShowDropDown();
