@@ -50,7 +50,7 @@ namespace TodoList_for_PC
             this.loadTaskToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.uploadToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripSeparator();
-            this.saveToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.openTaskToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.saveTaskToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem8 = new System.Windows.Forms.ToolStripSeparator();
             this.placesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -76,7 +76,7 @@ namespace TodoList_for_PC
             this.helpToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.todoListHelpToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem9 = new System.Windows.Forms.ToolStripSeparator();
-            this.aoutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.aboutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.p_top = new System.Windows.Forms.Panel();
             this.timer_select = new System.Windows.Forms.Timer(this.components);
             this.statusStrip.SuspendLayout();
@@ -370,7 +370,7 @@ namespace TodoList_for_PC
             this.loadTaskToolStripMenuItem,
             this.uploadToolStripMenuItem,
             this.toolStripMenuItem1,
-            this.saveToolStripMenuItem,
+            this.openTaskToolStripMenuItem,
             this.saveTaskToolStripMenuItem,
             this.toolStripMenuItem8,
             this.placesToolStripMenuItem,
@@ -400,12 +400,12 @@ namespace TodoList_for_PC
             this.toolStripMenuItem1.Name = "toolStripMenuItem1";
             this.toolStripMenuItem1.Size = new System.Drawing.Size(239, 6);
             // 
-            // saveToolStripMenuItem
+            // openTaskToolStripMenuItem
             // 
-            this.saveToolStripMenuItem.Name = "saveToolStripMenuItem";
-            this.saveToolStripMenuItem.Size = new System.Drawing.Size(242, 22);
-            this.saveToolStripMenuItem.Text = "&Load from local tasks file";
-            this.saveToolStripMenuItem.Click += new System.EventHandler(this.saveToolStripMenuItem_Click);
+            this.openTaskToolStripMenuItem.Name = "openTaskToolStripMenuItem";
+            this.openTaskToolStripMenuItem.Size = new System.Drawing.Size(242, 22);
+            this.openTaskToolStripMenuItem.Text = "&Load from local tasks file";
+            this.openTaskToolStripMenuItem.Click += new System.EventHandler(this.openTaskToolStripMenuItem_Click);
             // 
             // saveTaskToolStripMenuItem
             // 
@@ -569,7 +569,7 @@ namespace TodoList_for_PC
             this.helpToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.todoListHelpToolStripMenuItem,
             this.toolStripMenuItem9,
-            this.aoutToolStripMenuItem});
+            this.aboutToolStripMenuItem});
             this.helpToolStripMenuItem.Name = "helpToolStripMenuItem";
             this.helpToolStripMenuItem.Size = new System.Drawing.Size(47, 21);
             this.helpToolStripMenuItem.Text = "&Help";
@@ -586,12 +586,12 @@ namespace TodoList_for_PC
             this.toolStripMenuItem9.Name = "toolStripMenuItem9";
             this.toolStripMenuItem9.Size = new System.Drawing.Size(154, 6);
             // 
-            // aoutToolStripMenuItem
+            // aboutToolStripMenuItem
             // 
-            this.aoutToolStripMenuItem.Name = "aoutToolStripMenuItem";
-            this.aoutToolStripMenuItem.Size = new System.Drawing.Size(157, 22);
-            this.aoutToolStripMenuItem.Text = "&About";
-            this.aoutToolStripMenuItem.Click += new System.EventHandler(this.aoutToolStripMenuItem_Click);
+            this.aboutToolStripMenuItem.Name = "aboutToolStripMenuItem";
+            this.aboutToolStripMenuItem.Size = new System.Drawing.Size(157, 22);
+            this.aboutToolStripMenuItem.Text = "&About";
+            this.aboutToolStripMenuItem.Click += new System.EventHandler(this.aboutToolStripMenuItem_Click);
             // 
             // p_top
             // 
@@ -685,8 +685,8 @@ namespace TodoList_for_PC
         private System.Windows.Forms.ToolStripSeparator toolStripMenuItem8;
         private System.Windows.Forms.ToolStripSeparator toolStripMenuItem7;
         private System.Windows.Forms.ToolStripMenuItem helpToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem aoutToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem saveToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem aboutToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem openTaskToolStripMenuItem;
         private System.Windows.Forms.ToolStripProgressBar toolStripProgressBar1;
         private System.Windows.Forms.Panel p_taskform;
         private System.Windows.Forms.Timer timer_select;

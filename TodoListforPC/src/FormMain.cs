@@ -982,11 +982,11 @@ namespace TodoList_for_PC
                     if (tv_task.SelectedNode.Index == 0)
                     {
                         moveup = false;
-                        uplevel = false;
+                        downlevel = false;
                     }
                     if (tv_task.SelectedNode.Parent == null)
                     {
-                        downlevel = false;
+                        uplevel = false;
                         if (tv_task.SelectedNode.Index == tv_task.Nodes.Count - 1)
                         {
                             movedown = false;
@@ -999,7 +999,7 @@ namespace TodoList_for_PC
                             movedown = false;
                         }
                     }
-                    SetMoveEnable(moveup, movedown, downlevel, uplevel);
+                    SetMoveEnable(moveup, movedown, uplevel, downlevel);
                 }
             }
         } 
@@ -1207,7 +1207,7 @@ namespace TodoList_for_PC
             SetContextTaskMenu();
         }
 
-        private void aoutToolStripMenuItem_Click(object sender, EventArgs e)
+        private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
         {
             FormAbout about = new FormAbout(this);
             about.Show();
@@ -1339,7 +1339,7 @@ namespace TodoList_for_PC
             return lastsavepath;
         }
 
-        private void saveToolStripMenuItem_Click(object sender, EventArgs e)
+        private void openTaskToolStripMenuItem_Click(object sender, EventArgs e)
         {
 
             // The notice does not stop the load; a local file can still be opened without a

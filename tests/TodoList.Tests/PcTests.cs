@@ -148,7 +148,7 @@ namespace TodoList.Tests
             File.Copy(device + "AppPlaces.xml", dir + "PlaceofMine.xml");
             Ui.Answer(DialogResult.OK);
             AnswerFile("openfile", dir + "Mine.xml");
-            Ui.Click(form, "saveToolStripMenuItem_Click");
+            Ui.Click(form, "openTaskToolStripMenuItem_Click");
             Ui.Click(form, "uploadToolStripMenuItem_Click");
             Assert.Equal("Please connect your device", Status());
 
@@ -195,7 +195,7 @@ namespace TodoList.Tests
 
             form.viewmanager.Remove((Task)Node("Report").Tag);
             AnswerFile("openfile", dir + "Mine.xml");
-            Ui.Click(form, "saveToolStripMenuItem_Click");
+            Ui.Click(form, "openTaskToolStripMenuItem_Click");
             Assert.NotNull(Node("Report"));
 
             File.WriteAllText(dir + "Other.xml", "<Tasks>");
@@ -203,7 +203,7 @@ namespace TodoList.Tests
             string said = null;
             AnswerFile("openfile", dir + "Other.xml");
             Ui.Answer(DialogResult.OK, s => said = s);
-            Ui.Click(form, "saveToolStripMenuItem_Click");
+            Ui.Click(form, "openTaskToolStripMenuItem_Click");
             Assert.Equal("File Content error", said);
         }
     
@@ -377,7 +377,7 @@ namespace TodoList.Tests
             Assert.Contains("Evravel Todo Help.htm", File.ReadAllText(page));
             Assert.True(File.Exists(ConstantValue.AppPath + "Help/Evravel Todo Help.htm"));
 
-            Ui.Click(form, "aoutToolStripMenuItem_Click");
+            Ui.Click(form, "aboutToolStripMenuItem_Click");
             Form about = null;
             foreach (Form f in Application.OpenForms) if (f is FormAbout) about = f;
             Assert.True(about.Visible);
