@@ -114,16 +114,12 @@ namespace TodoList_for_PC
                     }
                     else
                     {
-                        DialogResult result2 = MessageBox.Show(place.Name + " has been add in", "Can not Add Place", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
-                        if (DialogResult.OK == result2)
-                        {
-                            return;
-                        }
+                        MessageBox.Show(place.Name + " has been add in", "Can not Add Place", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                     }
                 }
                 else
                 {
-                    DialogResult result1 = MessageBox.Show("Place Name is Empty", "Operate Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+                    MessageBox.Show("Place Name is Empty", "Operate Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                 }
             }
             else if (this.formtype == FormType.view)
@@ -133,27 +129,27 @@ namespace TodoList_for_PC
                     MessageBox.Show("Select a Place you want to modify");
                     return;
                 }
-                Place tag = (Place) this.lv_places.Items[this.lv_places.SelectedIndices[0]].Tag;
+                Place place = (Place) this.lv_places.Items[this.lv_places.SelectedIndices[0]].Tag;
                 // The built-in place is matched by Key, not by name, so renaming it elsewhere does
                 // not lift the protection.
-                if (tag.Key == ConstantValue.ctAnyPlace.Key)
+                if (place.Key == ConstantValue.ctAnyPlace.Key)
                 {
-                    DialogResult result3 = MessageBox.Show("Can not Modify a Defalt Place", "Operate Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+                    MessageBox.Show("Can not Modify a Defalt Place", "Operate Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                 }
                 else if (this.txt_place.Text == "")
                 {
                     MessageBox.Show("Place Name is Empty", "Operate Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                 }
-                else if (tag.Name != this.txt_place.Text && !this.CheckPlace(new Place(this.txt_place.Text)))
+                else if (place.Name != this.txt_place.Text && !this.CheckPlace(new Place(this.txt_place.Text)))
                 {
                     MessageBox.Show(this.txt_place.Text + " has been add in", "Can not Add Place", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                 }
-                else if (tag != null)
+                else if (place != null)
                 {
                     // The Place object is shared with the caller's collection, so the change is
                     // visible there before any save.
-                    tag.Name = this.txt_place.Text;
-                    tag.Memo = this.txt_placememo.Text;
+                    place.Name = this.txt_place.Text;
+                    place.Memo = this.txt_placememo.Text;
                     this.placesupdate = true;
                     // Rebuild the list so the edited row shows the new name and memo.
                     this.GetPlaces();
@@ -190,8 +186,8 @@ namespace TodoList_for_PC
             }
             foreach (ListViewItem item in this.lv_places.Items)
             {
-                Place tag = (Place) item.Tag;
-                if ((tag != null) && (p.Name == tag.Name))
+                Place place = (Place) item.Tag;
+                if ((place != null) && (p.Name == place.Name))
                 {
                     return false;
                 }
@@ -199,7 +195,7 @@ namespace TodoList_for_PC
             return true;
         }
 
-        private void delToolStripMenuItem_Click(object sender, EventArgs e)
+        private void largeIconToolStripMenuItem_Click(object sender, EventArgs e)
         {
             this.lv_places.View = View.LargeIcon;
         }
@@ -208,15 +204,15 @@ namespace TodoList_for_PC
         {
             if (this.lv_places.SelectedIndices.Count > 0 && this.lv_places.Items[this.lv_places.SelectedIndices[0]].Tag != null)
             {
-                Place tag = (Place) this.lv_places.Items[this.lv_places.SelectedIndices[0]].Tag;
+                Place place = (Place) this.lv_places.Items[this.lv_places.SelectedIndices[0]].Tag;
                 // The default place can never be removed from here.
-                if (tag.Key == ConstantValue.ctAnyPlace.Key)
+                if (place.Key == ConstantValue.ctAnyPlace.Key)
                 {
-                    DialogResult result1 = MessageBox.Show("Can not Delete a Defalt Place", "Operate Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+                    MessageBox.Show("Can not Delete a Defalt Place", "Operate Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                 }
                 else
                 {
-                    this.places.Remove(tag);
+                    this.places.Remove(place);
                     this.lv_places.Items.Remove(this.lv_places.Items[this.lv_places.SelectedIndices[0]]);
                     this.placesupdate = true;
                 }
@@ -670,8 +666,8 @@ namespace TodoList_for_PC
             // When the selection clears, the text boxes keep the last values.
             if (this.lv_places.SelectedIndices.Count > 0)
             {
-                Place tag = (Place) this.lv_places.Items[this.lv_places.SelectedIndices[0]].Tag;
-                this.GetPlace(tag);
+                Place place = (Place) this.lv_places.Items[this.lv_places.SelectedIndices[0]].Tag;
+                this.GetPlace(place);
             }
         }
 
@@ -694,14 +690,14 @@ namespace TodoList_for_PC
 
         private void LoadListHeader()
         {
-            ColumnHeader header1 = new ColumnHeader {
+            ColumnHeader nameheader = new ColumnHeader {
                 Text = this.headername
             };
-            ColumnHeader header2 = new ColumnHeader {
+            ColumnHeader memoheader = new ColumnHeader {
                 Text = this.headermemo
             };
-            this.lv_places.Columns.Add(header1);
-            this.lv_places.Columns.Add(header2);
+            this.lv_places.Columns.Add(nameheader);
+            this.lv_places.Columns.Add(memoheader);
             this.SetListWidth();
         }
 
@@ -713,13 +709,13 @@ namespace TodoList_for_PC
         /// </summary>
         private void SetBottonsPosition()
         {
-            int num1 = (this.p_addplace.Width - this.b_add.Width) - this.b_cancel.Width;
-            int num2 = (2 * num1) / 5;
-            int num3 = num2 + this.b_add.Width + (num1 / 5);
-            this.b_add.Left = num2;
-            this.b_cancel.Left = num3;
-            this.b_place.Left = num2;
-            this.b_close.Left = num3;
+            int freewidth = (this.p_addplace.Width - this.b_add.Width) - this.b_cancel.Width;
+            int firstleft = (2 * freewidth) / 5;
+            int secondleft = firstleft + this.b_add.Width + (freewidth / 5);
+            this.b_add.Left = firstleft;
+            this.b_cancel.Left = secondleft;
+            this.b_place.Left = firstleft;
+            this.b_close.Left = secondleft;
         }
 
         /// <summary>
