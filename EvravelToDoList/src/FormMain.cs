@@ -1028,7 +1028,7 @@ namespace Evravel.ToDoList
 					}
 					// The tree nodes are rebuilt by the move, so the selection is found again by
 					// task.
-					this.tv_task.SelectedNode=viewtv.GetNode(selectedtask) as TreeNode;
+					this.tv_task.SelectedNode=viewtv.GetNode(selectedtask);
 				}
 			}
 			// Every reorder is saved at once, even when the list view had focus and nothing moved.
@@ -1054,7 +1054,7 @@ namespace Evravel.ToDoList
 					{
 						viewtv.MoveBefore((Task)this.tv_task.SelectedNode.Parent.Tag, selectedtask);
 					}
-					this.tv_task.SelectedNode=viewtv.GetNode(selectedtask) as TreeNode;
+					this.tv_task.SelectedNode=viewtv.GetNode(selectedtask);
 				}
 			}
 			this.SaveAllFiles();
@@ -1089,7 +1089,7 @@ namespace Evravel.ToDoList
 							viewtv.MoveBefore(selectedtask, (Task)this.tv_task.SelectedNode.Parent.Nodes[this.tv_task.SelectedNode.Index+1].Tag);
 						}
 					}
-					this.tv_task.SelectedNode=viewtv.GetNode(selectedtask) as TreeNode;
+					this.tv_task.SelectedNode=viewtv.GetNode(selectedtask);
 				}
 			}
 			this.SaveAllFiles();
@@ -1124,7 +1124,7 @@ namespace Evravel.ToDoList
 							viewtv.MoveBefore(this.tv_task.SelectedNode.Parent.Nodes[this.tv_task.SelectedNode.Index-1].Tag as Task, selectedtask);
 						}
 					}
-					this.tv_task.SelectedNode=viewtv.GetNode(selectedtask) as TreeNode;
+					this.tv_task.SelectedNode=viewtv.GetNode(selectedtask);
 				}
 			}
 			this.SaveAllFiles();
@@ -1445,9 +1445,9 @@ namespace Evravel.ToDoList
 		/// <summary>
 		/// 刷新列表
 		/// </summary>
-		/// <param name="lv"></param>
+		/// <param name="item"></param>
 		/// <param name="t"></param>
-		private void HangList(ListViewItem lv,Task t)
+		private void HangList(ListViewItem item,Task t)
 		{
 			string listname;
 			// Urgency 5 on a due-time task that is still to do is shown as overdue. Urgency 4 gets
@@ -1460,51 +1460,51 @@ namespace Evravel.ToDoList
 			{
 				listname = t.Name;
 			}
-			if (lv.SubItems.Count>0)
+			if (item.SubItems.Count>0)
 			{
-				lv.SubItems.Clear();
+				item.SubItems.Clear();
 			}
-			lv.Text = listname;
+			item.Text = listname;
 			// Only the Done tab (index 2) has a note column. The date then shifts to the third
 			// column, matching SetListViewDone.
 			if (this.t_main.SelectedIndex ==2)
 			{
-				lv.SubItems.Add(t.Note);
+				item.SubItems.Add(t.Note);
 			}
 
 			if (t.TmMethod == Task.enuTmMethod.Once)
 			{
-				lv.SubItems.Add("Once");
+				item.SubItems.Add("Once");
 			}
 			else
 			{
-				lv.SubItems.Add(t.BeginTime.ToString());
+				item.SubItems.Add(t.BeginTime.ToString());
 			}
-			lv.Tag = t;
+			item.Tag = t;
 
 			// The Done tab has no checkboxes, so Checked is set only where boxes are shown.
 			if (this.lv_list.CheckBoxes)
 			{
-				lv.Checked = t.DoneStatus == Task.enuStatus.Done;
+				item.Checked = t.DoneStatus == Task.enuStatus.Done;
 			}
 
 			if (t.DoneStatus == Task.enuStatus.ToDo)
 			{
 				if (t.Urgency == 1)
 				{
-					lv.BackColor = Color.White;
+					item.BackColor = Color.White;
 				}
 				else if (t.Urgency == 2)
 				{
-					lv.BackColor = Color.LightGreen;
+					item.BackColor = Color.LightGreen;
 				}
 				else if (t.Urgency == 3)
 				{
-					lv.BackColor = Color.LightYellow;
+					item.BackColor = Color.LightYellow;
 				}
 				else if (t.Urgency == 5||t.Urgency == 4)
 				{
-					lv.BackColor = Color.LightPink;
+					item.BackColor = Color.LightPink;
 				}
 			}
 
@@ -1514,40 +1514,40 @@ namespace Evravel.ToDoList
 			{
 				if (t.TmMethod != Task.enuTmMethod.Once)
 				{
-					lv.ImageIndex=3;
+					item.ImageIndex=3;
 				}
 				else
 				{
-					lv.ImageIndex=0;
+					item.ImageIndex=0;
 				}
 			}
 			else if (t.Importance == 3)
 			{
 				if (t.TmMethod != Task.enuTmMethod.Once)
 				{
-					lv.ImageIndex=4;
+					item.ImageIndex=4;
 				}
 				else
 				{
-					lv.ImageIndex=1;
+					item.ImageIndex=1;
 				}
 			}
 			else if (t.Importance<3)
 			{
 				if (t.TmMethod != Task.enuTmMethod.Once)
 				{
-					lv.ImageIndex=5;
+					item.ImageIndex=5;
 				}
 				else
 				{
-					lv.ImageIndex=2;
+					item.ImageIndex=2;
 				}
 			}
 		}
 
-		private void RefreshListView(ListViewItem lv)
+		private void RefreshListView(ListViewItem item)
 		{
-			HangList(lv, (Task)lv.Tag);
+			HangList(item, (Task)item.Tag);
 		}
 		private void LoadTaskResult()
 		{
@@ -1603,8 +1603,8 @@ namespace Evravel.ToDoList
 					ListSearchShow();//悬挂List
 					EnumName en = (EnumName)cb_filter.SelectedItem;
 					Task.enuTmMethod tm = (Task.enuTmMethod)en.EmValue;
-					this.viewmanager.Filter(searchtext, System.Enum.ToObject(typeof(Task.enuTmMethod),tm));
-					this.taskv.TaskMethod(searchtext, System.Enum.ToObject(typeof(Task.enuTmMethod),tm));
+					this.viewmanager.Filter(searchtext, tm);
+					this.taskv.TaskMethod(searchtext, tm);
 					LoadTaskResult();
 				}
 			}
