@@ -604,8 +604,8 @@ namespace TodoList_for_PC
         #region toolstripmenu
         private void placesToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            FormPlaces fpace = new FormPlaces(this);
-            fpace.ShowDialog();
+            FormPlaces fplaces = new FormPlaces(this);
+            fplaces.ShowDialog();
         }
         #region tvmenu
         public void GetPlaces()
@@ -1413,7 +1413,7 @@ namespace TodoList_for_PC
             }
             catch
             {
-                return false; ;
+                return false;
             }
             try
             {
@@ -1421,7 +1421,7 @@ namespace TodoList_for_PC
             }
             catch
             {
-                return false; ;
+                return false;
             }
             tasks.places = null;
             tasks = null;
